@@ -127,11 +127,10 @@ namespace weldaTor.Soft.SQLServerDAL
             // built so they are not treated as SET columns.
             StrSql = GetUpdateSQL("Button", where, param);
 
-            // Bound by position, so this order must match the placeholders after the SET values.
-            // The WHERE clause reads UserGuid, TabGuid, ButtonID, while this order is TabGuid,
-            // UserGuid, ButtonID.
-            param.Add(NewOleDbParameter("TabGuid", tabGuid));
+            // Bound by position, so this order must match the placeholders after the SET values:
+            // UserGuid, TabGuid, ButtonID, as the WHERE clause reads.
             param.Add(NewOleDbParameter("UserGuid", userGuid));
+            param.Add(NewOleDbParameter("TabGuid", tabGuid));
             param.Add(NewOleDbParameter("ButtonID", buttonID));
 
             AccessHelper.ExecuteNonQuery(AccessConnstring, StrSql,

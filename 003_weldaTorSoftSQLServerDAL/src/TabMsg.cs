@@ -133,11 +133,10 @@ namespace weldaTor.Soft.SQLServerDAL
             // parameters are added afterwards so they stay out of the SET list.
             StrSql = GetUpdateSQL("Tab", where, param);
 
-            // Positional binding: TabGuid is added before UserGuid, but the WHERE clause lists
-            // UserGuid first, so each value binds to the other placeholder. Change this order only
-            // together with the where string.
-            param.Add(NewOleDbParameter("TabGuid", tabGuid));
+            // Positional binding: UserGuid then TabGuid, as the WHERE clause lists them. Change
+            // this order only together with the where string.
             param.Add(NewOleDbParameter("UserGuid", userGuid));
+            param.Add(NewOleDbParameter("TabGuid", tabGuid));
 
             AccessHelper.ExecuteNonQuery(AccessConnstring, StrSql,
                         CommandType.Text, param);

@@ -58,6 +58,8 @@ namespace weldaTor.Soft.Utility
             splash = new SplashScreen();
             splash.Show();
             splash.Refresh();
+            Application.DoEvents();
+                Application.DoEvents();
         }
 
         /// <summary>
@@ -69,6 +71,7 @@ namespace weldaTor.Soft.Utility
             {
                 splash.lblTitle.Text = text;
                 splash.Refresh();
+                Application.DoEvents();
             }
         }
 
@@ -81,6 +84,7 @@ namespace weldaTor.Soft.Utility
             {
                 splash.lblCommentary.Text = text;
                 splash.Refresh();
+                Application.DoEvents();
             }
         }
 
