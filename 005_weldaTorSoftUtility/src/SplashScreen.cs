@@ -59,7 +59,6 @@ namespace weldaTor.Soft.Utility
             splash.Show();
             splash.Refresh();
             Application.DoEvents();
-                Application.DoEvents();
         }
 
         /// <summary>
