@@ -766,8 +766,9 @@ namespace weldaTor.Soft.SuperLaunch2
         {
             try
             {
-                //UI加载
-                System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(ThreadBindUserCfg));
+                //UI加载: the stored configuration is read first, so the grid and the form size
+                // both come from it.
+                BindUserCfg();
                 AddTabItem();
                 BindButtonMsg();
                 //添加
