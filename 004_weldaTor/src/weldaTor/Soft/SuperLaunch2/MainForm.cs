@@ -238,7 +238,12 @@ namespace weldaTor.Soft.SuperLaunch2
         {
             try
             {
-                // The old tab control is removed first, so the panel never holds two tab controls.
+                // The old tab control is disposed first, so the panel never holds two tab controls
+                // and the old one no longer answers the shared events.
+                foreach (Control old in new System.Collections.ArrayList(this.Controls))
+                {
+                    old.Dispose();
+                }
                 this.Controls.Clear();
                 //线程通知加载TAB标签
                 System.Threading.ThreadPool.QueueUserWorkItem(ThreadAddTabButton);

@@ -844,13 +844,25 @@ namespace weldaTor.Soft.SuperLaunch2
         }
 
         /// <summary>
-        /// Disposes the designer components.
+        /// Disposes the designer components and leaves the shared events.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // A rebuilt panel replaces this one; the shared events must reach only the new one.
+                EventCollection.OnDragDropMoreFiles -= new EventHandler(EventCollection_OnDragDropMoreFiles);
+                EventCollection.OnButtonCopy -= new EventHandler(EventCollection_OnButtonCopy);
+                EventCollection.OnButtonChange -= new EventHandler(EventCollection_OnButtonChange);
+                EventCollection.OnTabChangeButton -= new EventHandler(EventCollection_OnTabChangeButton);
+                EventCollection.OnButtonProperty -= new EventHandler(EventCollection_OnButtonProperty);
+                EventCollection.OnTabItemReButton -= new EventHandler(EventCollection_OnTabItemReButton);
+                EventCollection.OnTabItemSelectTabs -= new EventHandler(EventCollection_OnTabItemSelectTabs);
+                weldaTorTabCMS1.Dispose();
             }
             base.Dispose(disposing);
         }

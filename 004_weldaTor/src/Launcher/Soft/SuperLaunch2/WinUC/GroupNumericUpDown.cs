@@ -70,8 +70,8 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
         }
 
         /// <summary>
-        /// Mirror of DownButton. After a step that reaches Maximum, the change path runs instead of
-        /// adding a list item.
+        /// Mirror of DownButton: Maximum is the highest value the up button allows. In group mode
+        /// an item is added for the new value; otherwise the config is marked changed.
         /// </summary>
         public override void UpButton()
         {
@@ -83,7 +83,7 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
                 }
                 base.UpButton();
 
-                if (IsGroup && Value < Maximum)
+                if (IsGroup)
                 {
                     EventCollection.ListViewNewItem(Convert.ToInt32(Value));
                 }

@@ -75,6 +75,14 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                //取消订阅: a closed settings dialog's list must not act on a later one's events
+                EventCollection.OnAddListViewItem -= new EventHandler(EventCollection_OnAddListViewItem);
+                EventCollection.OnListViewDelItem -= new EventHandler(EventCollection_OnListViewDelItem);
+                EventCollection.OnListViewNewItem -= new EventHandler(EventCollection_OnListViewNewItem);
+                EventCollection.OnSaveListViewItem -= new EventHandler(EventCollection_OnSaveListViewItem);
+            }
             base.Dispose(disposing);
         }
 
@@ -416,6 +424,7 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
                       li.Bounds.Top);
                 ckBox.Location = new Point(iw, li.Bounds.Y);
                 ckBox.Show();
+                ckBox.BringToFront();
                 ckBox.Text = subItemText;
                 if (ckBox.Text == "显示")
                 {
@@ -433,6 +442,7 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
                 editBox.Size = new Size(iwTg - iw, li.Bounds.Bottom - li.Bounds.Top);
                 editBox.Location = new Point(iw, li.Bounds.Y);
                 editBox.Show();
+                editBox.BringToFront();
                 editBox.Text = subItemText;
                 editBox.SelectAll();
                 editBox.Focus();
