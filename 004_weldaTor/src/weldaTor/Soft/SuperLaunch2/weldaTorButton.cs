@@ -31,7 +31,7 @@ namespace weldaTor.Soft.SuperLaunch2
         /// <summary>
         /// Handler for the shared delete event, which every button subscribes to. Only the button
         /// whose ButtonID and TabGuid match the values stored by the last right-click clears
-        /// itself.
+        /// itself; like ButtonMsgClear it keeps TabGuid and ButtonID, so the slot can be reassigned.
         /// </summary>
         private void EventCollection_OnButtonDel(object sender, EventArgs e)
         {
@@ -41,7 +41,6 @@ namespace weldaTor.Soft.SuperLaunch2
                 {
                     FilePath = null;
                     FileName = null;
-                    TabGuid = null;
                     this.Image = null;
                 }
             }
