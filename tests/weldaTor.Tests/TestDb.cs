@@ -16,17 +16,25 @@ namespace weldaTor.Tests
     {
         public static readonly string Folder = Path.Combine(Path.GetTempPath(), "weldaTor.Tests." + Process.GetCurrentProcess().Id) + "/";
 
-        public static string Schema
+        public static readonly string Root = FindRoot();
+
+        public static readonly string Schema = Path.Combine(Root, "003_weldaTorSoftSQLServerDAL/weldaTor.Soft.DataBase.sql");
+
+        private static string FindRoot()
         {
-            get
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "003_weldaTorSoftSQLServerDAL/weldaTor.Soft.DataBase.sql")))
             {
-                string dir = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(dir, "003_weldaTorSoftSQLServerDAL/weldaTor.Soft.DataBase.sql")))
-                {
-                    dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-                }
-                return Path.Combine(dir, "003_weldaTorSoftSQLServerDAL/weldaTor.Soft.DataBase.sql");
+                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             }
+            return dir;
+        }
+
+        static TestDb()
+        {
+            // The forms are laid out as the start command runs them: with the program's font
+            // configuration, set before the first font is made.
+            Environment.SetEnvironmentVariable("FONTCONFIG_FILE", Path.Combine(Root, "004_weldaTor/fonts.conf"));
         }
 
         public static void Fresh()
@@ -36,6 +44,28 @@ namespace weldaTor.Tests
             File.Delete(file);
             Assert.Equal("", Sqlite3(file, ".read '" + Schema + "'"));
             TabBtnUtility.ACCESSADDRESS = Folder;
+
+            // The program's shared state as at a start, with no form left listening.
+            foreach (System.Reflection.FieldInfo fi in typeof(EventCollection).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            {
+                if (fi.FieldType == typeof(EventHandler))
+                {
+                    fi.SetValue(null, null);
+                }
+            }
+            TabBtnUtility.BUTTONROW = 5;
+            TabBtnUtility.BUTTONSORT = 4;
+            TabBtnUtility.GROUPNUM = 3;
+            TabBtnUtility.MAINKEY = "50";
+            TabBtnUtility.MODIFIERKEY = "1";
+            TabBtnUtility.ISCOPYCHANGE = 0;
+            TabBtnUtility.IsAutoHide = false;
+            TabBtnUtility.CfgIsChange = false;
+            if (TestUi.Boxes != null)
+            {
+                TestUi.Boxes.Dispose();
+            }
+            TestUi.Boxes = new TestUi.BoxAnswerer();
         }
 
         /// <summary>
