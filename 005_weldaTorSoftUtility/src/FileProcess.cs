@@ -17,32 +17,11 @@ namespace weldaTor.Soft.Utility
         /// <returns>目标不存在且用户选择清除该按钮时为 true</returns>
         public static bool ProcessStart(string path)
         {
-            // 未配置的按钮没有目标
-            if (string.IsNullOrEmpty(path))
+            if (File.Exists(path) && path.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
             {
-                return false;
+                return Start(path, path, "");
             }
-            if (!FileIsNull(path) && !StringUtility.IsUrl(path))
-            {
-                return AskClear(path);
-            }
-            try
-            {
-                if (File.Exists(path) && path.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
-                {
-                    Process.Start(path);
-                }
-                else
-                {
-                    Process.Start("Explorer.exe", "\"" + path + "\"");
-                }
-            }
-            catch (Exception ex)
-            {
-                ErrorManage.ShowMsg(ex.Message);
-                ErrorManage.ExpLogWrite(ex.ToString(), EventLogEntryType.Error);
-            }
-            return false;
+            return Start(path, "Explorer.exe", "\"" + path + "\"");
         }
 
         /// <summary>
@@ -52,17 +31,26 @@ namespace weldaTor.Soft.Utility
         /// <returns>目标不存在且用户选择清除该按钮时为 true</returns>
         public static bool ProcessStartFolder(string path)
         {
+            return Start(path, "Explorer.exe", "/select,\"" + path + "\"");
+        }
+
+        /// <summary>
+        /// 目标存在时启动程序；不存在时询问是否清除该按钮
+        /// </summary>
+        private static bool Start(string path, string fileName, string arguments)
+        {
+            // 未配置的按钮没有目标
             if (string.IsNullOrEmpty(path))
             {
                 return false;
             }
-            if (!FileIsNull(path))
+            if (!FileIsNull(path) && !StringUtility.IsUrl(path))
             {
-                return AskClear(path);
+                return ErrorManage.ShowMsgRetun("文件不存在：\n" + path + "\n\n是否清除该按钮?");
             }
             try
             {
-                Process.Start("Explorer.exe", "/select,\"" + path + "\"");
+                Process.Start(fileName, arguments);
             }
             catch (Exception ex)
             {
@@ -70,14 +58,6 @@ namespace weldaTor.Soft.Utility
                 ErrorManage.ExpLogWrite(ex.ToString(), EventLogEntryType.Error);
             }
             return false;
-        }
-
-        /// <summary>
-        /// 目标不存在时询问是否清除该按钮
-        /// </summary>
-        private static bool AskClear(string path)
-        {
-            return ErrorManage.ShowMsgRetun("文件不存在：\n" + path + "\n\n是否清除该按钮?");
         }
         #endregion
 
