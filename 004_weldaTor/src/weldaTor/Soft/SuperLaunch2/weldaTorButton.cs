@@ -414,6 +414,7 @@ namespace weldaTor.Soft.SuperLaunch2
                     {
                         SetImage(fileDropPath);
                         FileName = StringUtility.GetFileName(FilePath);
+                        FileType = StringUtility.FileType;
                         SetToopTips();
                         EventCollection.FormTopMost(true);
 

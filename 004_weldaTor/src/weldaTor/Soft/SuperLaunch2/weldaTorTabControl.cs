@@ -435,8 +435,7 @@ namespace weldaTor.Soft.SuperLaunch2
             Bitmap bm = FileIcon.GetLageIcon(gb.FilePath).ToBitmap();
             gb.Image = bm;
             gb.FileName = StringUtility.GetFileName(gb.FilePath);
-            // The type comes from the shared FILETYPE field, while the database calls above pass
-            // StringUtility.FileType, so the two can differ.
+            // GetFileName sets the shared FILETYPE field and StringUtility.FileType alike.
             gb.FileType = TabBtnUtility.FILETYPE;
             gb.ImageName = BitMap2Base64.BitmapToBase64String(bm);
             
