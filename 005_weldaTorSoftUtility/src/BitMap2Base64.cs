@@ -29,14 +29,10 @@ namespace weldaTor.Soft.Utility
         /// Base64 字符串转为图片
         /// </summary>
         /// <param name="base64">PNG 数据的 Base64 字符串</param>
-        /// <returns>图片（复制一份，不依赖数据流）</returns>
+        /// <returns>图片（数据流随图片保留，不关闭）</returns>
         public static Bitmap Base64StringToBitmap(string base64)
         {
-            using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(base64)))
-            using (Bitmap bmp = new Bitmap(ms))
-            {
-                return new Bitmap(bmp);
-            }
+            return new Bitmap(new MemoryStream(Convert.FromBase64String(base64)));
         }
         #endregion
     }

@@ -12,7 +12,7 @@ namespace System.Data.OleDb
     public class OleDbCommand : IDisposable
     {
         private static readonly Regex DeleteStar = new Regex(@"^\s*DELETE\s+\*\s+FROM\b", RegexOptions.IgnoreCase);
-        private static readonly Regex Identity = new Regex(@"@@IDENTITY\b", RegexOptions.IgnoreCase);
+        private static readonly Regex Identity = new Regex(@"^\s*SELECT\s+@@IDENTITY\s*;?\s*$", RegexOptions.IgnoreCase);
 
         private readonly OleDbParameterCollection _parameters = new OleDbParameterCollection();
 
@@ -114,7 +114,7 @@ namespace System.Data.OleDb
         private static string ToSqlite(string sql)
         {
             sql = DeleteStar.Replace(sql ?? string.Empty, "DELETE FROM");
-            sql = Identity.Replace(sql, "last_insert_rowid()");
+            sql = Identity.Replace(sql, "SELECT last_insert_rowid()");
 
             StringBuilder sb = new StringBuilder(sql.Length);
             int i = 0;

@@ -1,0 +1,110 @@
+using System.Linq;
+using System.Windows.Forms;
+using Launcher.Soft.SuperLaunch2.WinUC;
+using weldaTor.Soft.SuperLaunch2;
+using weldaTor.Soft.Utility;
+using Xunit;
+
+namespace weldaTor.Tests
+{
+    /// <summary>
+    /// The settings dialog (job 8).
+    /// </summary>
+    public class CfgFormTests
+    {
+        private const string TAB2 = "a41c9a52-0f6e-4d8b-b1b3-2e7c5d90f102";
+        private const string TAB3 = "a41c9a52-0f6e-4d8b-b1b3-2e7c5d90f103";
+
+        public CfgFormTests()
+        {
+            TestDb.Fresh();
+        }
+
+        private static string Cfg()
+        {
+            return TestDb.Query("SELECT ButtonRow,ButtonSort,GroupNum,MainKey,ModifierKey FROM UserCfg;");
+        }
+
+        private static string TabRows()
+        {
+            return TestDb.Query("SELECT TabName||'/'||[Index] FROM Tab ORDER BY [Index];").Replace("\n", ",");
+        }
+
+        private static T Get<T>(CfgForm cfg, string name)
+        {
+            return TestUi.Field<T>(cfg, name);
+        }
+
+        [Fact]
+        public void Save_MoreColumnsAndOneMoreGroup_StoredAndPanelRebuilt()
+        {
+            using (MainForm main = new MainForm())
+            {
+                main.Show();
+                weldaTorTabControl oldPanel = main.Controls.OfType<weldaTorTabControl>().Single();
+                using (CfgForm cfg = new CfgForm())
+                {
+                    cfg.Show();
+                    Assert.False(Get<Button>(cfg, "btnSave").Enabled);
+                    Get<GroupNumericUpDown>(cfg, "nudRow").UpButton();
+                    Get<GroupNumericUpDown>(cfg, "nudGroup").UpButton();
+                    Assert.Equal("群组4", Get<ListView>(cfg, "weldaTorListView1").Items[3].Text);
+                    Get<Button>(cfg, "btnSave").PerformClick();
+                }
+
+                Assert.Equal("6|4|4|50|1", Cfg());
+                Assert.Equal("群组1/0,群组2/1,群组3/2,群组4/3", TabRows());
+                TestUi.WaitUntil(() => main.Controls.OfType<weldaTorTabControl>().Any(p => p != oldPanel));
+                Assert.Equal(4, StartTests.Tabs(main).Tabs.Count);
+                Assert.All(StartTests.Groups(main), t => Assert.Equal(6 * 4, StartTests.Buttons(t).Length));
+                Assert.Empty(TestUi.Boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void RemoveGroup_SaveDeletesItsRows_CancelDiscards_ClosedListIgnoresLaterDialog()
+        {
+            TestDb.Query("INSERT INTO Button (UserGuid,ButtonID,FileName,FilePath,FileType,TabGuid,ImageName) VALUES"
+                + " ('" + TabBtnUtility.USERGUID + "',1,'two','/tmp','2','" + TAB2 + "',''),"
+                + " ('" + TabBtnUtility.USERGUID + "',1,'three','/tmp','2','" + TAB3 + "','');");
+
+            // Removing the last group and saving deletes its Tab row and its buttons.
+            using (CfgForm cfg = new CfgForm())
+            {
+                cfg.Show();
+                Get<GroupNumericUpDown>(cfg, "nudGroup").DownButton();
+                Get<Button>(cfg, "btnSave").PerformClick();
+            }
+            Assert.Equal("5|4|2|50|1", Cfg());
+            Assert.Equal("群组1/0,群组2/1", TabRows());
+            Assert.Equal(TAB2, TestDb.Query("SELECT TabGuid FROM Button;"));
+
+            // Cancel: a removed group, more columns and a new hotkey are all discarded.
+            using (CfgForm cfg = new CfgForm())
+            {
+                cfg.Show();
+                Get<GroupNumericUpDown>(cfg, "nudGroup").DownButton();
+                Get<GroupNumericUpDown>(cfg, "nudRow").UpButton();
+                TestUi.Call(Get<weldaTorTextBoxHotKey>(cfg, "weldaTorTextBoxHotKey1"), "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.D3));
+                Assert.Equal("51", TabBtnUtility.MAINKEY);
+                Get<Button>(cfg, "btnCancel").PerformClick();
+            }
+            Assert.Equal("50", TabBtnUtility.MAINKEY);
+            Assert.False(TabBtnUtility.CfgIsChange);
+            Assert.Equal("5|4|2|50|1", Cfg());
+            Assert.Equal("群组1/0,群组2/1", TabRows());
+
+            // The cancelled dialog's list no longer acts: adding a group and saving deletes nothing.
+            using (CfgForm cfg = new CfgForm())
+            {
+                cfg.Show();
+                Get<GroupNumericUpDown>(cfg, "nudGroup").UpButton();
+                Get<Button>(cfg, "btnSave").PerformClick();
+            }
+            Assert.Equal("5|4|3|50|1", Cfg());
+            Assert.Equal("群组1/0,群组2/1,群组3/2", TabRows());
+            Assert.Equal(TAB2, TestDb.Query("SELECT TabGuid FROM Button;"));
+            Assert.Empty(TestUi.Boxes.Texts);
+        }
+    }
+}
