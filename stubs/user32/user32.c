@@ -94,40 +94,64 @@ static unsigned int x_modifiers(unsigned int mods)
     return x;
 }
 
-/* Posts WM_HOTKEY for each key press that matches a registered hotkey. */
-static void *hotkey_thread(void *unused)
+static void ungrab(KeyCode keycode, unsigned int xmods);
+
+/*
+ * Handles the events read on the hotkey connection; call with lock held. A key press that
+ * matches a registered hotkey is posted to its window as WM_HOTKEY; as on Windows, a destroyed
+ * window's hotkeys are unregistered (its DestroyNotify).
+ */
+static void handle_events(void)
 {
     XEvent ev;
+    while (XPending(dpy)) {
+        XNextEvent(dpy, &ev);
+        if (ev.type == DestroyNotify) {
+            for (HotKey **q = &hotkeys; *q;) {
+                HotKey *d = *q;
+                if (d->hwnd == ev.xdestroywindow.window) {
+                    ungrab(d->keycode, d->xmods);
+                    *q = d->next;
+                    free(d);
+                } else {
+                    q = &d->next;
+                }
+            }
+            continue;
+        }
+        if (ev.type != KeyPress)
+            continue;
+        unsigned int state = ev.xkey.state & (Mod1Mask | ControlMask | ShiftMask | Mod4Mask);
+        for (HotKey *h = hotkeys; h; h = h->next) {
+            if (h->keycode != ev.xkey.keycode || h->xmods != state)
+                continue;
+            XEvent m = { 0 };
+            m.xclient.type = ClientMessage;
+            m.xclient.window = h->hwnd;
+            m.xclient.message_type = post_atom;
+            m.xclient.format = 32;
+            m.xclient.data.l[0] = (long)h->hwnd;
+            m.xclient.data.l[1] = WM_HOTKEY;
+            m.xclient.data.l[2] = h->id;
+            m.xclient.data.l[3] = (long)(h->vk << 16 | h->mods);
+            /* A window destroyed without unregistering only gives an error, caught here. */
+            check_begin();
+            XSendEvent(dpy, h->hwnd, False, 0, &m);
+            check_end();
+            break;
+        }
+    }
+}
+
+static void *hotkey_thread(void *unused)
+{
     struct pollfd p;
     (void)unused;
     p.fd = ConnectionNumber(dpy);
     p.events = POLLIN;
     for (;;) {
         pthread_mutex_lock(&lock);
-        while (XPending(dpy)) {
-            XNextEvent(dpy, &ev);
-            if (ev.type != KeyPress)
-                continue;
-            unsigned int state = ev.xkey.state & (Mod1Mask | ControlMask | ShiftMask | Mod4Mask);
-            for (HotKey *h = hotkeys; h; h = h->next) {
-                if (h->keycode != ev.xkey.keycode || h->xmods != state)
-                    continue;
-                XEvent m = { 0 };
-                m.xclient.type = ClientMessage;
-                m.xclient.window = h->hwnd;
-                m.xclient.message_type = post_atom;
-                m.xclient.format = 32;
-                m.xclient.data.l[0] = (long)h->hwnd;
-                m.xclient.data.l[1] = WM_HOTKEY;
-                m.xclient.data.l[2] = h->id;
-                m.xclient.data.l[3] = (long)(h->vk << 16 | h->mods);
-                /* A window destroyed without unregistering only gives an error, caught here. */
-                check_begin();
-                XSendEvent(dpy, h->hwnd, False, 0, &m);
-                check_end();
-                break;
-            }
-        }
+        handle_events();
         pthread_mutex_unlock(&lock);
         /* The timeout also picks up events that an XSync of another call has already read. */
         poll(&p, 1, 100);
@@ -172,6 +196,9 @@ int RegisterHotKey(void *hWnd, int id, int fsModifiers, int vk)
         KeyCode keycode = XKeysymToKeycode(dpy, sym);
         unsigned int xmods = x_modifiers((unsigned int)fsModifiers);
         HotKey *h;
+        /* Windows destroyed by now have given up their hotkeys. */
+        XSync(dpy, False);
+        handle_events();
         for (h = hotkeys; h; h = h->next)
             if (h->keycode == keycode && h->xmods == xmods)
                 break;
@@ -180,6 +207,8 @@ int RegisterHotKey(void *hWnd, int id, int fsModifiers, int vk)
             for (int i = 0; i < 4; i++)
                 XGrabKey(dpy, keycode, xmods | lock_variants[i], DefaultRootWindow(dpy), False,
                          GrabModeAsync, GrabModeAsync);
+            /* Told when the window is destroyed (DestroyNotify). */
+            XSelectInput(dpy, (Window)(uintptr_t)hWnd, StructureNotifyMask);
             if (check_end()) {
                 h = malloc(sizeof *h);
                 h->hwnd = (Window)(uintptr_t)hWnd;
