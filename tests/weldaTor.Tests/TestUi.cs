@@ -76,18 +76,6 @@ namespace weldaTor.Tests
             }
         }
 
-        public static System.Collections.Generic.IEnumerable<Control> AllControls(Control root)
-        {
-            foreach (Control c in root.Controls)
-            {
-                yield return c;
-                foreach (Control k in AllControls(c))
-                {
-                    yield return k;
-                }
-            }
-        }
-
         /// <summary>
         /// A private or protected field of the object or its base classes (null when missing).
         /// </summary>
