@@ -14,6 +14,7 @@ namespace DevComponents.DotNetBar
     {
         #region 私有字段
         private string _text = "";
+        private bool _visible = true;
         /// <summary>
         /// The tab control showing this tab; set by CreateTab, cleared by Tabs.Remove.
         /// </summary>
@@ -49,6 +50,25 @@ namespace DevComponents.DotNetBar
             set
             {
                 _text = value ?? "";
+                if (Owner != null)
+                {
+                    Owner.Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 是否显示：隐藏的选项卡不画在标签栏上；修改后重绘标签栏
+        /// </summary>
+        public bool Visible
+        {
+            get
+            {
+                return _visible;
+            }
+            set
+            {
+                _visible = value;
                 if (Owner != null)
                 {
                     Owner.Invalidate();

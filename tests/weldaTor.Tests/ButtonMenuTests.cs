@@ -1,8 +1,10 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DevComponents.DotNetBar;
 using weldaTor.Soft.SuperLaunch2;
 using weldaTor.Soft.Utility;
 using Xunit;
@@ -190,6 +192,44 @@ namespace weldaTor.Tests
             }
         }
 
+        /// <summary>
+        /// Opens the button's properties dialog, lets edit fill its panel and presses Apply;
+        /// returns whether that closed the dialog (one still open is closed).
+        /// </summary>
+        private static bool Properties(weldaTorButton btn, Action<ButtonConfigPanel> edit)
+        {
+            ButtonContextMenu menu = Right(btn);
+            bool closed = false;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form cfg = Application.OpenForms.OfType<ButtonCfg>().FirstOrDefault(f => f.Visible);
+                    if (cfg == null)
+                    {
+                        return;
+                    }
+                    timer.Stop();
+                    ButtonConfigPanel panel = TestUi.Field<ButtonConfigPanel>(cfg, "weldaTorButtonCfg1");
+                    edit(panel);
+                    TestUi.Field<ButtonX>(panel, "btnApply").PerformClick();
+                    closed = !cfg.Visible;
+                    if (cfg.Visible)
+                    {
+                        cfg.Close(); // never leave the modal dialog open
+                    }
+                };
+                timer.Start();
+                TestUi.Field<ToolStripMenuItem>(menu, "tsmProperty").PerformClick();
+            }
+            return closed;
+        }
+
+        private static TextBox Text(ButtonConfigPanel panel, string name)
+        {
+            return TestUi.Field<TextBoxItem>(panel, name).TextBox;
+        }
+
         [Fact]
         public void Property_NewNameApplied_ButtonAndRowShowIt()
         {
@@ -197,35 +237,46 @@ namespace weldaTor.Tests
             using (MainForm form = Open())
             {
                 weldaTorButton btn = Btn(form, 0, 2);
-                ButtonContextMenu menu = Right(btn);
                 string shown = null;
-                using (Timer timer = new Timer { Interval = 50 })
+                Assert.True(Properties(btn, panel =>
                 {
-                    timer.Tick += (s, e) =>
-                    {
-                        Form cfg = Application.OpenForms.OfType<ButtonCfg>().FirstOrDefault(f => f.Visible);
-                        if (cfg == null)
-                        {
-                            return;
-                        }
-                        timer.Stop();
-                        ButtonConfigPanel panel = TestUi.Field<ButtonConfigPanel>(cfg, "weldaTorButtonCfg1");
-                        DevComponents.DotNetBar.TextBoxItem name = TestUi.Field<DevComponents.DotNetBar.TextBoxItem>(panel, "txtName");
-                        shown = name.TextBox.Text;
-                        name.TextBox.Text = "新名";
-                        TestUi.Field<DevComponents.DotNetBar.ButtonX>(panel, "btnApply").PerformClick();
-                        if (cfg.Visible)
-                        {
-                            cfg.Close(); // never leave the modal dialog open
-                        }
-                    };
-                    timer.Start();
-                    TestUi.Field<ToolStripMenuItem>(menu, "tsmProperty").PerformClick();
-                }
+                    shown = Text(panel, "txtName").Text;
+                    Text(panel, "txtName").Text = "新名";
+                }));
                 Assert.Equal("a", shown);
                 Assert.Equal("新名", btn.FileName);
                 Assert.Equal("2|新名|" + fileA + "|" + Tab1,
                     TestDb.Query("SELECT ButtonID,FileName,FilePath,TabGuid FROM Button;"));
+                Assert.Empty(TestUi.Boxes.Texts);
+            }
+        }
+
+        /// <summary>
+        /// An empty button given a file and its icon by the dialog keeps that icon when the
+        /// dialog is opened and applied again.
+        /// </summary>
+        [Fact]
+        public void Property_AppliedTwiceOnEmptyButton_KeepsTheChosenIcon()
+        {
+            using (MainForm form = Open())
+            {
+                weldaTorButton btn = Btn(form, 0, 1);
+                string icon = BitMap2Base64.BitmapToBase64String(FileIcon.GetLageIcon(fileA).ToBitmap());
+                Assert.True(Properties(btn, panel =>
+                {
+                    // What "..." leaves once its file dialog returns fileA.
+                    Text(panel, "txtPath").Text = fileA;
+                    Text(panel, "txtName").Text = "a";
+                    TabBtnUtility.BUTTONINFO.ImageName = icon;
+                }));
+                Image shown = null;
+                Assert.True(Properties(btn, panel =>
+                {
+                    shown = TestUi.Field<PictureBox>(panel, "pbImage").Image;
+                    Text(panel, "txtName").Text = "新名";
+                }));
+                Assert.NotNull(shown);
+                Assert.Equal("1|新名|" + icon, TestDb.Query("SELECT ButtonID,FileName,ImageName FROM Button;"));
                 Assert.Empty(TestUi.Boxes.Texts);
             }
         }

@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Launcher.Soft.SuperLaunch2.WinUC;
@@ -57,6 +59,50 @@ namespace weldaTor.Tests
                 TestUi.WaitUntil(() => main.Controls.OfType<weldaTorTabControl>().Any(p => p != oldPanel));
                 Assert.Equal(4, StartTests.Tabs(main).Tabs.Count);
                 Assert.All(StartTests.Groups(main), t => Assert.Equal(6 * 4, StartTests.Buttons(t).Length));
+                Assert.Empty(TestUi.Boxes.Texts);
+            }
+        }
+
+        /// <summary>
+        /// Flips the 是否显示 cell of row i as a double-click on it, space and Enter do.
+        /// </summary>
+        private static void ToggleShown(CfgForm cfg, int i)
+        {
+            weldaTorListView list = Get<weldaTorListView>(cfg, "weldaTorListView1");
+            Rectangle cell = list.Items[i].SubItems[1].Bounds;
+            list.SMKMouseDown(list, new MouseEventArgs(MouseButtons.Left, 2, cell.X + cell.Width / 2, cell.Y + 2, 0));
+            list.SMKDoubleClick(list, EventArgs.Empty);
+            CheckBox box = TestUi.Field<CheckBox>(list, "ckBox");
+            box.Checked = !box.Checked;
+            TestUi.Call(box, "OnKeyPress", new KeyPressEventArgs('\r'));
+        }
+
+        /// <summary>
+        /// A group set to 隐藏 and saved keeps its place and buttons but has no tab on the panel;
+        /// 显示 and 保存 bring it back.
+        /// </summary>
+        [Fact]
+        public void HideGroup_SavedTabLeftOffPanel_ShowBringsItBack()
+        {
+            using (MainForm main = new MainForm())
+            {
+                main.Show();
+                foreach (string shown in new[] { "隐藏", "显示" })
+                {
+                    weldaTorTabControl oldPanel = main.Controls.OfType<weldaTorTabControl>().Single();
+                    using (CfgForm cfg = new CfgForm())
+                    {
+                        cfg.Show();
+                        ToggleShown(cfg, 0);
+                        Assert.Equal(shown, Get<ListView>(cfg, "weldaTorListView1").Items[0].SubItems[1].Text);
+                        Get<Button>(cfg, "btnSave").PerformClick();
+                    }
+                    Assert.Equal(shown == "显示" ? "1" : "0", TestDb.Query("SELECT IsVisable FROM Tab WHERE [Index]=0;"));
+                    TestUi.WaitUntil(() => main.Controls.OfType<weldaTorTabControl>().Any(p => p != oldPanel));
+                    Assert.Equal(shown == "显示", StartTests.Groups(main)[0].Visible);
+                    Assert.Equal(shown == "显示" ? "群组1" : "群组2", StartTests.Tabs(main).SelectedTab.Text);
+                }
+                Assert.Equal(3, StartTests.Tabs(main).Tabs.Count);
                 Assert.Empty(TestUi.Boxes.Texts);
             }
         }

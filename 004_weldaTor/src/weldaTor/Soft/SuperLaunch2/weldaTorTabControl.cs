@@ -141,6 +141,7 @@ namespace weldaTor.Soft.SuperLaunch2
                         newTabItem[n] = tabControl1.CreateTab(tminfo.TabName);
                         newTabItem[n].Name = n.ToString();
                         newTabItem[n].Tag = tminfo.TabGuid;
+                        newTabItem[n].Visible = tminfo.IsVisable != "0";
                         TabBtnUtility.TABITEMNAME = tminfo.TabName;
                     }
                     // Hooks the right-click menu for rename and delete.
@@ -587,6 +588,7 @@ namespace weldaTor.Soft.SuperLaunch2
             gb.FileName = bmi.FileName;
             gb.FilePath = bmi.FilePath;
             gb.FileType = bmi.FileType;
+            gb.ImageName = bmi.ImageName;
             gb.Image = BitMap2Base64.Base64StringToBitmap(bmi.ImageName);
             gb.SetToopTips();
         }

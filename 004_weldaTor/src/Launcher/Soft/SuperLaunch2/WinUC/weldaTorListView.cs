@@ -424,7 +424,6 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
                       li.Bounds.Top);
                 ckBox.Location = new Point(iw, li.Bounds.Y);
                 ckBox.Show();
-                ckBox.BringToFront();
                 ckBox.Text = subItemText;
                 if (ckBox.Text == "显示")
                 {
@@ -442,7 +441,6 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
                 editBox.Size = new Size(iwTg - iw, li.Bounds.Bottom - li.Bounds.Top);
                 editBox.Location = new Point(iw, li.Bounds.Y);
                 editBox.Show();
-                editBox.BringToFront();
                 editBox.Text = subItemText;
                 editBox.SelectAll();
                 editBox.Focus();
