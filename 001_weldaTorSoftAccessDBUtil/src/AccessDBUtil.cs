@@ -32,6 +32,10 @@ namespace weldaTor.Soft.AccessDBUtil
 
         private OleDbConnection m_oleConn;
         private OleDbTransaction m_oleTrans;
+        /// <summary>
+        /// The identity of the last insert run on a connection that was closed after it.
+        /// </summary>
+        private object m_currentID;
 
         /// <summary>
         /// 打开并返回连接
@@ -99,6 +103,11 @@ namespace weldaTor.Soft.AccessDBUtil
                 cmd.CommandType = cmdType;
 
                 ret = cmd.ExecuteNonQuery();
+                // The identity belongs to this connection, so it is read before the connection closes.
+                if (this.OleTrans == null)
+                {
+                    m_currentID = new OleDbCommand("SELECT @@IDENTITY", m_oleConn).ExecuteScalar();
+                }
             }
             catch (Exception e)
             {
@@ -172,14 +181,18 @@ namespace weldaTor.Soft.AccessDBUtil
                 cmd.CommandText = sql;
                 cmd.CommandType = cmdType;
 
-                // The caller's parameter objects are added to this command, which owns them while
-                // it is alive.
+                // The caller's parameter objects are added to this command, which owns them until
+                // the finally block below releases them.
                 for (int i = 0; i < parameters.Count; i++)
                 {
                     cmd.Parameters.Add(parameters[i]);
                 }
 
                 ret = cmd.ExecuteNonQuery();
+                if (this.OleTrans == null)
+                {
+                    m_currentID = new OleDbCommand("SELECT @@IDENTITY", m_oleConn).ExecuteScalar();
+                }
 
                 //把输出参数返回给C#参数
                 for (int i = 0; i < parameters.Count; i++)
@@ -200,6 +213,12 @@ namespace weldaTor.Soft.AccessDBUtil
             }
             finally
             {
+                // The caller's parameters are released, so the same list can be passed again.
+                if (cmd != null)
+                {
+                    cmd.Parameters.Clear();
+                }
+
                 if (this.OleTrans == null)
                 {
                     if (m_oleConn != null)
@@ -333,9 +352,10 @@ namespace weldaTor.Soft.AccessDBUtil
                 cmd.CommandText = sql;
                 cmd.CommandType = cmdType;
 
+                // The passed collection still owns its parameters, so this command takes copies.
                 for (int i = 0; i < parameters.Count; i++)
                 {
-                    cmd.Parameters.Add(parameters[i]);
+                    cmd.Parameters.Add((OleDbParameter)((ICloneable)parameters[i]).Clone());
                 }
 
                 ret = cmd.ExecuteScalar();
@@ -442,6 +462,12 @@ namespace weldaTor.Soft.AccessDBUtil
             }
             finally
             {
+                // The caller's parameters are released, so the same list can be passed again.
+                if (cmd != null)
+                {
+                    cmd.Parameters.Clear();
+                }
+
                 if (this.OleTrans == null)
                 {
                     if (m_oleConn != null)
@@ -471,7 +497,8 @@ namespace weldaTor.Soft.AccessDBUtil
         /// <returns>Identity的值</returns>
         public int GetCurrentID(string connection, string identity)
         {
-            object intIdentity = this.ExecuteScalar(connection, "SELECT @@IDENTITY");
+            // Outside a transaction the insert's connection is already closed; its identity was kept.
+            object intIdentity = this.OleTrans == null ? m_currentID : this.ExecuteScalar(connection, "SELECT @@IDENTITY");
             return Convert.ToInt32(intIdentity);
         }
 
@@ -605,6 +632,12 @@ namespace weldaTor.Soft.AccessDBUtil
             }
             finally
             {
+                // The caller's parameters are released, so the same list can be passed again.
+                if (cmd != null)
+                {
+                    cmd.Parameters.Clear();
+                }
+
                 if (this.OleTrans == null)
                 {
                     if (m_oleConn != null)
@@ -850,6 +883,12 @@ namespace weldaTor.Soft.AccessDBUtil
                 {
                     dr1.Close();
                     dr1 = null;
+                }
+
+                // The caller's parameters are released, so the same list can be passed again.
+                if (cmd != null)
+                {
+                    cmd.Parameters.Clear();
                 }
 
                 if (this.OleTrans == null)

@@ -47,13 +47,18 @@ namespace weldaTor.Soft.AccessDBUtil
         public static DataSet GetDataSet(string sqlParm)
         {
             OleDbConnection conn = new OleDbConnection(AccessConnString());
-            // If Fill throws, Close is never reached and the connection stays open until it is
-            // collected.
-            conn.Open();
-            OleDbDataAdapter ta = new OleDbDataAdapter(sqlParm, conn);
             DataSet ds = new DataSet();
-            ta.Fill(ds);
-            conn.Close();
+            // The connection is closed even when Fill throws.
+            try
+            {
+                conn.Open();
+                OleDbDataAdapter ta = new OleDbDataAdapter(sqlParm, conn);
+                ta.Fill(ds);
+            }
+            finally
+            {
+                conn.Close();
+            }
             return ds;
         }
         #endregion
@@ -66,10 +71,16 @@ namespace weldaTor.Soft.AccessDBUtil
         public static void ModifyData(string sqlParm)
         {
             OleDbConnection conn = new OleDbConnection(AccessConnString());
-            conn.Open();
-            OleDbCommand cmd = new OleDbCommand(sqlParm, conn);
-            cmd.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                conn.Open();
+                OleDbCommand cmd = new OleDbCommand(sqlParm, conn);
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
         #endregion
     }

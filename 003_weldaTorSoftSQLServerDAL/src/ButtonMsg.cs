@@ -34,8 +34,12 @@ namespace weldaTor.Soft.SQLServerDAL
 
             IList<ButtonMsgInfo> list = GetList(dt);
 
-            // Throws when the user has no buttons, since the list is empty.
-            return list[0];
+            // A user with no buttons gets null.
+            if (list.Count > 0)
+            {
+                return list[0];
+            }
+            return null;
         }
 
         public IList<ButtonMsgInfo> GetList(string userGuid)

@@ -37,9 +37,12 @@ namespace weldaTor.Soft.SQLServerDAL
 
             IList<TabMsgInfo> list = GetList(dt);
 
-            // Throws when no tab matches the user and index, because list[0] is read on an empty
-            // list.
-            return list[0];
+            // No tab with that user and index gives null.
+            if (list.Count > 0)
+            {
+                return list[0];
+            }
+            return null;
         }
 
         public IList<TabMsgInfo> GetList(string userGuid)

@@ -5,7 +5,7 @@ namespace System.Data.OleDb
     /// <summary>
     /// 命令参数；按在集合中的位置绑定，名称只用于查找
     /// </summary>
-    public class OleDbParameter
+    public class OleDbParameter : ICloneable
     {
         #region Property
 
@@ -20,9 +20,24 @@ namespace System.Data.OleDb
 
         public object Value { get; set; }
 
+        /// <summary>
+        /// The collection that holds this parameter, or null.
+        /// </summary>
+        internal OleDbParameterCollection Parent { get; set; }
+
         #endregion
 
         #region Method
+
+        /// <summary>
+        /// A copy with the same name, type, direction and value, in no collection.
+        /// </summary>
+        object ICloneable.Clone()
+        {
+            OleDbParameter copy = (OleDbParameter)MemberwiseClone();
+            copy.Parent = null;
+            return copy;
+        }
 
         /// <summary>
         /// The value as it is handed to SQLite: null and DBNull give NULL, Boolean gives 1 or 0,

@@ -1,5 +1,6 @@
 // Stand-in for System.Data.OleDb.OleDbParameterCollection of the .NET Framework (Mono leaves
-// OleDb unimplemented): the ordered parameters of a command.
+// OleDb unimplemented): the ordered parameters of a command. As in the framework, a parameter
+// belongs to one collection at a time: adding it again throws until Clear releases it.
 using System.Collections.Generic;
 
 namespace System.Data.OleDb
@@ -43,8 +44,22 @@ namespace System.Data.OleDb
 
         public OleDbParameter Add(OleDbParameter value)
         {
+            if (value.Parent != null)
+            {
+                throw new ArgumentException("The OleDbParameter is already contained by another OleDbParameterCollection.");
+            }
+            value.Parent = this;
             _items.Add(value);
             return value;
+        }
+
+        public void Clear()
+        {
+            foreach (OleDbParameter p in _items)
+            {
+                p.Parent = null;
+            }
+            _items.Clear();
         }
 
         #endregion

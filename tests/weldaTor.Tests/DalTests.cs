@@ -1,3 +1,4 @@
+extern alias dal;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -39,6 +40,7 @@ namespace weldaTor.Tests
         public void ButtonMsg_AddListModifyDelete()
         {
             ButtonMsg bm = new ButtonMsg();
+            Assert.Null(bm.GetInfo(User));
             bm.Add(User, "a", "/tmp/a", "3", TAB1, "0", "img-a");
             bm.Add(User, "b", "/tmp/b", "4", TAB1, "0", "img-b");
             bm.Add(User, "c", "/tmp/c", "3", TAB2, "2", "img-c");
@@ -66,6 +68,7 @@ namespace weldaTor.Tests
             tm.Add(User, "0", "5", "five", "g5");
             Assert.Equal(new[] { "群组1", "群组2", "群组3", "five", "ten" }, tm.GetList(User).Select(t => t.TabName).ToArray());
             Assert.Equal("g5", tm.GetInfo(User, "5").TabGuid);
+            Assert.Null(tm.GetInfo(User, "6"));
 
             tm.Modify(User, "0", "1", "renamed", TAB2);
             TabMsgInfo info = tm.GetInfo(User, "1");
@@ -180,6 +183,29 @@ namespace weldaTor.Tests
             DataTable last = new weldaTor.Soft.AccessDBUtil.AccessDBUtil().GetDataTable(AccessBase.AccessConnstring,
                 "SELECT TabName FROM Tab ORDER BY [Index]", 3, 2);
             Assert.Equal("five", last.Rows.Cast<DataRow>().Single()["TabName"]);
+        }
+
+        /// <summary>
+        /// Without a transaction: the identity of the last insert, one parameter list passed to
+        /// two calls, and a command's parameter collection passed to ExecuteScalar.
+        /// </summary>
+        [Fact]
+        public void AccessDBUtil_IdentityAndParametersOnOwnConnections()
+        {
+            string conn = AccessBase.AccessConnstring;
+            AccessBase b = new AccessBase();
+            weldaTor.Soft.AccessDBUtil.AccessDBUtil util = new weldaTor.Soft.AccessDBUtil.AccessDBUtil();
+            util.ExecuteNonQuery(conn, "INSERT INTO Tab (TabName) VALUES ('x')");
+            Assert.Equal(TestDb.Query("SELECT ID FROM Tab WHERE TabName='x'"), util.GetCurrentID(conn, "ID").ToString());
+
+            b.param.Add(b.NewOleDbParameter("TabName", "y"));
+            util.ExecuteNonQuery(conn, "INSERT INTO Tab (TabName) VALUES (@TabName)", b.param);
+            util.ExecuteNonQuery(conn, "INSERT INTO Tab (TabName) VALUES (@TabName)", b.param);
+            Assert.Equal(TestDb.Query("SELECT MAX(ID) FROM Tab"), util.GetCurrentID(conn, "ID").ToString());
+
+            dal::System.Data.OleDb.OleDbCommand cmd = new dal::System.Data.OleDb.OleDbCommand();
+            cmd.Parameters.Add(b.NewOleDbParameter("TabName", "y"));
+            Assert.Equal(2L, util.ExecuteScalar(conn, "SELECT COUNT(*) FROM Tab WHERE TabName=@TabName", cmd.Parameters));
         }
 
         [Fact]
