@@ -68,7 +68,9 @@ namespace weldaTor.Tests
             TabBtnUtility.BUTTONID = null;
             TabBtnUtility.IMAGENAME = "?";
             TestUi.Call(b, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
-            TestUi.WaitUntil(() => TabBtnUtility.BUTTONID == b.ButtonID && TabBtnUtility.IMAGENAME != "?");
+            // Set before the menu opens, which follows the press at once.
+            Assert.Equal(b.ButtonID, TabBtnUtility.BUTTONID);
+            Assert.NotEqual("?", TabBtnUtility.IMAGENAME);
             return TestUi.Field<ButtonContextMenu>(b, "weldaTorBtnCMS1");
         }
 
@@ -278,6 +280,8 @@ namespace weldaTor.Tests
                 Assert.NotNull(shown);
                 Assert.Equal("1|新名|" + icon, TestDb.Query("SELECT ButtonID,FileName,ImageName FROM Button;"));
                 Assert.Empty(TestUi.Boxes.Texts);
+                // The closed dialogs' panels no longer listen.
+                Assert.Null(typeof(ButtonConfigPanel).GetField("buttonCfgHandler", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
             }
         }
     }

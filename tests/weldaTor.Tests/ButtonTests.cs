@@ -52,9 +52,10 @@ namespace weldaTor.Tests
             TestUi.WaitUntil(() => ev.GetValue(null) != null);
             DragEventArgs e = new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
             TestUi.Call(b, "OnDragEnter", e);
-            TestUi.WaitUntil(() => e.Effect == DragDropEffects.Copy && TabBtnUtility.FilePathDrop != null
-                && TabBtnUtility.FilePathDrop.SequenceEqual(files)
-                && (files.Length > 1 || TestUi.Field<string>(b, "fileDropPath") == files[0]));
+            // The shell reads the effect as soon as OnDragEnter returns.
+            Assert.Equal(DragDropEffects.Copy, e.Effect);
+            Assert.Equal(files, TabBtnUtility.FilePathDrop);
+            Assert.True(files.Length > 1 || TestUi.Field<string>(b, "fileDropPath") == files[0]);
             TestUi.Call(b, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
         }
 
@@ -158,6 +159,23 @@ namespace weldaTor.Tests
                 Assert.Equal("17|a|" + a + "|0|" + Tab1 + "\n18|docs|" + folder + "|2|" + Tab1 + "\n19|c|" + c + "|0|" + Tab1,
                     TestDb.Query("SELECT ButtonID,FileName,FilePath,FileType,TabGuid FROM Button ORDER BY ButtonID;"));
                 Assert.Single(TestUi.Boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void DragText_OverButton_IsRefused()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                weldaTorButton b = Button(form, 4);
+                TabBtnUtility.FilePathDrop = null;
+                DragEventArgs e = new DragEventArgs(new DataObject(DataFormats.Text, "plain"), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+                TestUi.Call(b, "OnDragEnter", e);
+                TestUi.Pump();
+                Assert.Equal(DragDropEffects.None, e.Effect);
+                Assert.Null(TabBtnUtility.FilePathDrop);
+                Assert.Empty(TestUi.Boxes.Texts);
             }
         }
 

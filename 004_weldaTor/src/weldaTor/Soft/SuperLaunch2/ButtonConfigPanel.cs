@@ -22,6 +22,11 @@ namespace weldaTor.Soft.SuperLaunch2
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // A closed dialog's panel leaves the static event.
+                OnButtonCfg -= new EventHandler(ButtonConfigPanel_OnButtonCfg);
+            }
             base.Dispose(disposing);
         }
 
@@ -321,8 +326,8 @@ namespace weldaTor.Soft.SuperLaunch2
             // The panel must be hosted in a form, because Apply and Cancel both close ParentForm.
             InitializeComponent();
 
-            // The event is static, so every constructed panel adds its own handler and ButtonCfg
-            // refreshes every panel still subscribed.
+            // The event is static, so every constructed panel adds its own handler until Dispose
+            // removes it; ButtonCfg refreshes every panel still subscribed.
             OnButtonCfg += new EventHandler(ButtonConfigPanel_OnButtonCfg);
         }
 
@@ -376,6 +381,7 @@ namespace weldaTor.Soft.SuperLaunch2
             {
                 // The check box decides which dialog opens; the chosen path also becomes the
                 // default button name.
+                bool isChosen = false;
                 if (!cbFolder.Checked)//打开文件
                 {
                     // Clearing the name stops the dialog from preselecting the previous choice or
@@ -383,6 +389,7 @@ namespace weldaTor.Soft.SuperLaunch2
                     fileOpen.FileName = "";
                     if (fileOpen.ShowDialog() == DialogResult.OK)
                     {
+                        isChosen = true;
                         txtPath.TextBox.Text = fileOpen.FileName;
                         txtName.TextBox.Text = StringUtility.GetFileName(fileOpen.FileName);
                     }
@@ -393,6 +400,7 @@ namespace weldaTor.Soft.SuperLaunch2
                 {
                     if (foldeOpen.ShowDialog() == DialogResult.OK)
                     {
+                        isChosen = true;
                         txtPath.TextBox.Text = foldeOpen.SelectedPath;
                         txtName.TextBox.Text = StringUtility.GetFileName(foldeOpen.SelectedPath);
                     }
@@ -400,12 +408,19 @@ namespace weldaTor.Soft.SuperLaunch2
                     foldeOpen.Dispose();
                 }
 
-                // This also runs when the dialog was cancelled, so the icon of the existing path
-                // is read again.
-                if (!string.IsNullOrEmpty(txtPath.Text.Trim()))
+                // Only a chosen path brings its icon; a cancelled dialog keeps the icon shown.
+                if (isChosen && !string.IsNullOrEmpty(txtPath.Text.Trim()))
                 {
-                    Bitmap img = FileIcon.GetLageIcon(txtPath.TextBox.Text).ToBitmap();
+                    Icon icon = FileIcon.GetLageIcon(txtPath.TextBox.Text);
+                    Bitmap img = icon.ToBitmap();
+                    icon.Dispose();
+                    Image old = pbImage.Image;
                     pbImage.Image = img;
+                    // The image shown before is no longer used.
+                    if (old != null)
+                    {
+                        old.Dispose();
+                    }
                     // The Base64 icon is stored in the shared BUTTONINFO so Apply saves it
                     // together with the path.
                     TabBtnUtility.BUTTONINFO.ImageName = BitMap2Base64.BitmapToBase64String(img);
@@ -481,8 +496,16 @@ namespace weldaTor.Soft.SuperLaunch2
                 {
                     if (fileOpen.FileName != null)
                     {
-                        Bitmap bit = FileIcon.GetLageIcon(fileOpen.FileName).ToBitmap();
+                        Icon icon = FileIcon.GetLageIcon(fileOpen.FileName);
+                        Bitmap bit = icon.ToBitmap();
+                        icon.Dispose();
+                        Image old = pbImage.Image;
                         pbImage.Image = bit;
+                        // The image shown before is no longer used.
+                        if (old != null)
+                        {
+                            old.Dispose();
+                        }
                         TabBtnUtility.BUTTONINFO.ImageName = BitMap2Base64.BitmapToBase64String(bit);
                     }
                 }

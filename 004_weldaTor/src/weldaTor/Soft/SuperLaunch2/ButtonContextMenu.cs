@@ -378,7 +378,7 @@ namespace weldaTor.Soft.SuperLaunch2
                 ibtnMsg.FileName = FileName;
                 ibtnMsg.FilePath = FilePath;
                 ibtnMsg.FileType = TabBtnUtility.FILETYPE;
-                ibtnMsg.TabGuid = FilePath;
+                ibtnMsg.TabGuid = TabBtnUtility.TABGUID;
                 ibtnMsg.UserGuid = TabBtnUtility.USERGUID;
 
                 // The list has to be filled before ButtonChange is raised, since the event carries
@@ -522,6 +522,7 @@ namespace weldaTor.Soft.SuperLaunch2
                 //参数设置窗口
                 CfgForm formCfg = new CfgForm();
                 formCfg.ShowDialog();
+                formCfg.Dispose();
                 //内存回收
                 WinDll.MinWorkingSet();
             }
@@ -577,6 +578,7 @@ namespace weldaTor.Soft.SuperLaunch2
                 // runs afterwards.
                 ButtonCfg formBtnCfg = new ButtonCfg();
                 formBtnCfg.ShowDialog();
+                formBtnCfg.Dispose();
                 //内存回收
                 WinDll.MinWorkingSet();
             }

@@ -14,6 +14,14 @@ namespace weldaTor.Soft.SuperLaunch2
 
         private ToolTip toolTip1 = new ToolTip();
 
+        /// <summary>
+        /// Each read of a resource makes a new bitmap, so every image is read once and shared.
+        /// </summary>
+        private static readonly Image _top1 = Properties.Resources.top1;
+        private static readonly Image _top2 = Properties.Resources.top2;
+        private static readonly Image _dropbg = Properties.Resources.dropbg;
+        private static readonly Image _dropbgHoner = Properties.Resources.dropbgHoner;
+
         public DropDownLabel()
         {
             InitializeComponent();
@@ -26,7 +34,7 @@ namespace weldaTor.Soft.SuperLaunch2
         {
             if (this.DropDown)
             {
-                this.Image = Properties.Resources.dropbg;
+                this.Image = _dropbg;
             }
         }
 
@@ -34,13 +42,14 @@ namespace weldaTor.Soft.SuperLaunch2
         {
             if (this.DropDown)
             {
-                this.Image = Properties.Resources.dropbgHoner;
+                this.Image = _dropbgHoner;
 
             }
         }
 
         protected override void OnMouseEnter(EventArgs e)
         {
+            base.OnMouseEnter(e);
             ShowImgEnter();
             WinDll.MinWorkingSet();
         }
@@ -55,24 +64,26 @@ namespace weldaTor.Soft.SuperLaunch2
             {
                 if (!TopButton)
                 {
-                    this.Image = Properties.Resources.top2;
+                    this.Image = _top2;
                     TopButton = true;
                 }
                 else
                 {
-                    this.Image = Properties.Resources.top1;
+                    this.Image = _top1;
                     TopButton = false;
                 }
             }
         }
         protected override void OnMouseLeave(EventArgs e)
         {
+            base.OnMouseLeave(e);
             ShowImgBG();
             WinDll.MinWorkingSet();
         }
 
         protected override void OnMouseHover(EventArgs e)
         {
+            base.OnMouseHover(e);
             WinDll.MinWorkingSet();
         }
 
@@ -86,11 +97,11 @@ namespace weldaTor.Soft.SuperLaunch2
             {
                 if (!this.DropDown)
                 {
-                    return Properties.Resources.top1;
+                    return _top1;
                 }
                 else
                 {
-                    return Properties.Resources.dropbg;
+                    return _dropbg;
                 }
             }
             set

@@ -352,15 +352,16 @@ namespace weldaTor.Soft.SuperLaunch2
 
             Rectangle myRectScreen = Screen.GetWorkingArea(this);
 
-            int X = myRectScreen.Width - this.Width;
-            int Y = myRectScreen.Height - this.Height;
+            int X = myRectScreen.Right - this.Width;
+            int Y = myRectScreen.Bottom - this.Height;
             if ((Cursor.Position.X - this.Width / 2) < X)
                 X = Cursor.Position.X - this.Width / 2;
             if ((Cursor.Position.Y - this.Height / 2) < Y)
                 Y = Cursor.Position.Y - this.Height / 2;
-            // Near the top or left edge the centred position goes negative, so it is pinned to 0.
-            if (X < 0) X = 0;
-            if (Y < 0) Y = 0;
+            // Near the top or left edge the centred position leaves the working area, so it is
+            // pinned to the area's edge.
+            if (X < myRectScreen.Left) X = myRectScreen.Left;
+            if (Y < myRectScreen.Top) Y = myRectScreen.Top;
             Location = new Point(X, Y);
             //显示窗体
             base.Show();
@@ -378,9 +379,9 @@ namespace weldaTor.Soft.SuperLaunch2
             try
             {
                 //单击隐显窗体
-                if (e.Button == MouseButtons.Left)
+                if (e.Button == MouseButtons.Left && Control.ModifierKeys != Keys.Control)
                 {
-                    // A left click toggles the panel between shown and hidden.
+                    // A plain left click toggles the panel between shown and hidden.
                     if (this.Visible == false)
                     {
                         this.Visible = true;
@@ -460,7 +461,9 @@ namespace weldaTor.Soft.SuperLaunch2
             {
                 // TopMost is dropped so the settings dialog is not covered by the panel.
                 EventCollection.FormTopMost(false);
-                new CfgForm().ShowDialog();
+                CfgForm formCfg = new CfgForm();
+                formCfg.ShowDialog();
+                formCfg.Dispose();
                 WinDll.MinWorkingSet();
             }
             catch (Exception ex)

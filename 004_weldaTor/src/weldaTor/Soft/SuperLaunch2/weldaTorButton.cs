@@ -129,7 +129,7 @@ namespace weldaTor.Soft.SuperLaunch2
                     // Right click copies this button's fields into TabBtnUtility before the
                     // context menu acts. The menu handlers and the delete event rely on these
                     // shared values.
-                    ThreadPool.QueueUserWorkItem(new WaitCallback(MouseButtonsRight));
+                    MouseButtonsRight(null);
                     WinDll.MinWorkingSet();
                 }
                 else if (e.Button == MouseButtons.Left && ModifierKeys == Keys.Control && FilePath != null)
@@ -216,8 +216,7 @@ namespace weldaTor.Soft.SuperLaunch2
                     info.FileName = FileName;
                     info.FilePath = FilePath;
                     info.FileType = FileType;
-                    // TabGuid is set from FilePath here, not from this button's TabGuid.
-                    info.TabGuid = FilePath;
+                    info.TabGuid = TabGuid;
                     info.UserGuid = TabBtnUtility.USERGUID;
                     info.ImageName = ImageName;
                     TabBtnUtility.iButtonList.Add(info);
@@ -226,8 +225,8 @@ namespace weldaTor.Soft.SuperLaunch2
             }
         }
         /// <summary>
-        /// Queued on a pool thread from OnMouseDown, yet it sets context-menu item properties
-        /// directly.
+        /// Called from OnMouseDown on the UI thread, so the values and menu items are set before
+        /// the context menu opens.
         /// </summary>
         private void MouseButtonsRight(object obj)
         {
@@ -287,10 +286,10 @@ namespace weldaTor.Soft.SuperLaunch2
         }
         private void MouseButtonsLeftCtrl(object obj)
         {
-            // As with launching, a true result clears the stored configuration.
+            // As with launching, a true result clears the stored configuration, on the UI thread.
             if (FileProcess.ProcessStartFolder(FilePath))
             {
-                ButtonMsgClear();
+                this.Invoke(new DelegateMouseButtonsLeft(ButtonMsgClear));
             }
         }
 
@@ -331,7 +330,7 @@ namespace weldaTor.Soft.SuperLaunch2
             try
             {
                 base.OnDragEnter(drgevent);
-                ThreadPool.QueueUserWorkItem(new WaitCallback(FileDragEnter), drgevent);
+                FileDragEnter(drgevent);
                 WinDll.MinWorkingSet();
             }
             catch (Exception ex)
@@ -342,12 +341,16 @@ namespace weldaTor.Soft.SuperLaunch2
         }
 
         /// <summary>
-        /// Runs on a pool thread with the event args. The Effect set here is applied after
-        /// OnDragEnter has already returned.
+        /// Runs within OnDragEnter, so the Effect set here is the one the drag gets. Only files
+        /// are taken; other data leaves the drop refused.
         /// </summary>
         private void FileDragEnter(object obj)
         {
             DragEventArgs e = (DragEventArgs)obj;
+            if (!e.Data.GetDataPresent(DataFormats.FileDrop))
+            {
+                return;
+            }
             e.Effect = DragDropEffects.Copy;
             TabBtnUtility.FilePathDrop = (string[])e.Data.GetData(DataFormats.FileDrop, true);//获取拖到窗体的文件
             fileDropNum = TabBtnUtility.FilePathDrop.Length;
@@ -446,8 +449,16 @@ namespace weldaTor.Soft.SuperLaunch2
                 FilePath = path;
             }
             
-            Bitmap image=FileIcon.GetLageIcon(path).ToBitmap();
+            Icon icon = FileIcon.GetLageIcon(path);
+            Bitmap image = icon.ToBitmap();
+            icon.Dispose();
+            Image old = this.Image;
             this.Image = image;
+            // The bitmap shown before is no longer used.
+            if (old != null)
+            {
+                old.Dispose();
+            }
 
             ImageName = BitMap2Base64.BitmapToBase64String(image);
         }

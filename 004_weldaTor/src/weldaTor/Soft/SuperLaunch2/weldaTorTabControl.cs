@@ -113,13 +113,12 @@ namespace weldaTor.Soft.SuperLaunch2
                     TabMsgInfo tminfo = list[n];
                     string tabname;
                     string tabguid;
-                    // This branch reads list[n].Index while list[n] is the same null tminfo, so it
-                    // can only throw and never register a default group.
+                    // A missing entry registers a default group at this position.
                     if (tminfo == null)
                     {
                         
                         newTabItem[n] = new TabItem(this.components);
-                        tabname = "群组" + Convert.ToString(list[n].Index+1);
+                        tabname = "群组" + Convert.ToString(n + 1);
                         //初始化人工添加按键  
                         newTabItem[n] = tabControl1.CreateTab(tabname);
                         // Name holds the array index as text; every other handler converts
@@ -132,7 +131,7 @@ namespace weldaTor.Soft.SuperLaunch2
                         newTabItem[n].Tag = tabguid;
                         
                         //在数据库内登记
-                        tm.Add(TabBtnUtility.USERGUID, "1", list[n].Index.ToString(), tabname, tabguid);
+                        tm.Add(TabBtnUtility.USERGUID, "1", n.ToString(), tabname, tabguid);
                         TabBtnUtility.TABITEMNAME = tabname;
                     }
                     else
@@ -308,7 +307,7 @@ namespace weldaTor.Soft.SuperLaunch2
         /// </summary>
         private void SetButtonImage(weldaTorButton btn)
         {
-            Bitmap bm = new Bitmap(TabBtnUtility.BUTTONSIZE, TabBtnUtility.BUTTONSIZE);
+            Bitmap bm = null;
             switch (btn.FileType)
             {
                 case "0":
@@ -316,7 +315,9 @@ namespace weldaTor.Soft.SuperLaunch2
                 case "2":
                     if (FileProcess.FileIsNull(btn.FilePath))
                     {
-                        bm = FileIcon.GetLageIcon(btn.FilePath).ToBitmap();
+                        Icon icon = FileIcon.GetLageIcon(btn.FilePath);
+                        bm = icon.ToBitmap();
+                        icon.Dispose();
                     }
                     else
                     {
@@ -336,6 +337,7 @@ namespace weldaTor.Soft.SuperLaunch2
                     bm = Resources.URL;
                     break;
                 default:
+                    bm = new Bitmap(TabBtnUtility.BUTTONSIZE, TabBtnUtility.BUTTONSIZE);
                     break;
             }
             btn.Image = bm;
@@ -409,6 +411,9 @@ namespace weldaTor.Soft.SuperLaunch2
                     }
                     else
                     {
+                        // A slot without a button gets one, so the file can be set and stored.
+                        newButton[indexTab, _indexBtn] = new weldaTorButton();
+                        newButton[indexTab, _indexBtn].ButtonID = _indexBtn.ToString();
                         SetButtonMsg(TabBtnUtility.FilePathDrop[index], newButton[indexTab, _indexBtn]);
                         new ButtonMsg().Add(TabBtnUtility.USERGUID, newButton[indexTab, _indexBtn].FileName, newButton[indexTab, _indexBtn].FilePath, newButton[indexTab, _indexBtn].ButtonID, this.tabControl1.SelectedTab.Tag.ToString(), StringUtility.FileType,newButton[indexTab, _indexBtn].ImageName);
                    }

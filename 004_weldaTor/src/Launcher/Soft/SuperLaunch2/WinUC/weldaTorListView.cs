@@ -300,7 +300,8 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
 
         private void EditKeyPress(object sender, KeyPressEventArgs e)
         {
-            // Enter commits the text if it changed; Esc (27) hides the box and discards the edit.
+            // Enter commits the text if it changed; Esc (27) puts the cell's text back into the box
+            // before hiding it, so the LostFocus that hiding raises finds nothing to commit.
             if (e.KeyChar == '\r')
             {
                 if (li.SubItems[subItemSelected].Text != editBox.Text)
@@ -311,7 +312,11 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
                 }
                 editBox.Hide();
             }
-            if (e.KeyChar == ((char)27)) editBox.Hide();
+            if (e.KeyChar == ((char)27))
+            {
+                editBox.Text = li.SubItems[subItemSelected].Text;
+                editBox.Hide();
+            }
             WinDll.MinWorkingSet();
         }
 
@@ -331,7 +336,8 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
         }
 
         /// <summary>
-        /// Enter maps the check state to "显示" or "隐藏"; Esc closes the box without changes.
+        /// Enter maps the check state to "显示" or "隐藏"; Esc restores the check state from the cell
+        /// and closes the box without changes.
         /// </summary>
         private void CkEditOver(object sender, KeyPressEventArgs e)
         {
@@ -359,6 +365,7 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
             }
             if (e.KeyChar == ((char)27))
             {
+                ckBox.Checked = li.SubItems[subItemSelected].Text == "显示";
                 ckBox.Hide();
 
             }
