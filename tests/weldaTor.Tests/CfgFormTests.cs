@@ -64,6 +64,29 @@ namespace weldaTor.Tests
         }
 
         /// <summary>
+        /// Stepped up to its maximum, the group count has a list row for each group, and a step
+        /// down from there removes the last one.
+        /// </summary>
+        [Fact]
+        public void GroupCount_SteppedToMaximum_ListKeepsOneRowPerGroup()
+        {
+            using (CfgForm cfg = new CfgForm())
+            {
+                cfg.Show();
+                GroupNumericUpDown groups = Get<GroupNumericUpDown>(cfg, "nudGroup");
+                ListView list = Get<ListView>(cfg, "weldaTorListView1");
+                while (groups.Value < groups.Maximum)
+                {
+                    groups.UpButton();
+                }
+                Assert.Equal(groups.Maximum, list.Items.Count);
+                groups.DownButton();
+                Assert.Equal(groups.Maximum - 1, list.Items.Count);
+                Assert.Empty(TestUi.Boxes.Texts);
+            }
+        }
+
+        /// <summary>
         /// Flips the 是否显示 cell of row i as a double-click on it, space and Enter do.
         /// </summary>
         private static void ToggleShown(CfgForm cfg, int i)
