@@ -18,12 +18,12 @@ namespace weldaTor.Tests
 
         public static readonly string Root = FindRoot();
 
-        public static readonly string Schema = Path.Combine(Root, "003_weldaTorSoftSQLServerDAL/weldaTor.Soft.DataBase.sql");
+        public static readonly string Schema = Path.Combine(Root, "weldaTor.Soft.SQLServerDAL/weldaTor.Soft.DataBase.sql");
 
         private static string FindRoot()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "003_weldaTorSoftSQLServerDAL/weldaTor.Soft.DataBase.sql")))
+            while (!File.Exists(Path.Combine(dir, "weldaTor.Soft.SQLServerDAL/weldaTor.Soft.DataBase.sql")))
             {
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             }
@@ -34,7 +34,7 @@ namespace weldaTor.Tests
         {
             // The forms are laid out as the start command runs them: with the program's font
             // configuration, set before the first font is made.
-            Environment.SetEnvironmentVariable("FONTCONFIG_FILE", Path.Combine(Root, "004_weldaTor/fonts.conf"));
+            Environment.SetEnvironmentVariable("FONTCONFIG_FILE", Path.Combine(Root, "weldaTor.Soft.SuperLaunch2/fonts.conf"));
         }
 
         public static void Fresh()
