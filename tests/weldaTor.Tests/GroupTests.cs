@@ -148,7 +148,7 @@ namespace weldaTor.Tests
                 TestUi.WaitUntil(() => { list.Items[2].PerformClick(); return StartTests.Tabs(form).SelectedTab.Text == "群组3"; });
                 list.Close();
 
-                Label pin = TestUi.Field<Label>(panel, "weldaTorLabel2");
+                Label pin = TestUi.Field<Label>(panel, "weldaTorLblPin");
                 TestUi.Call(pin, "OnClick", EventArgs.Empty);
                 Assert.True(TabBtnUtility.IsAutoHide);
                 TestUi.Call(form, "OnDeactivate", EventArgs.Empty);

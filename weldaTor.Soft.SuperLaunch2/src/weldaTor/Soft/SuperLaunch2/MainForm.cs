@@ -297,7 +297,7 @@ namespace weldaTor.Soft.SuperLaunch2
             try
             {
                 //注销原有热键
-                WinHotKey.UnregisterHotKey(Handle, 100);
+                WinHotKey.UnregisterHotKey(Handle, WinHotKey.HOTKEYID);
                 //注册新热键
                 new WinHotKey().WinHotKeySet(TabBtnUtility.MAINKEY, TabBtnUtility.MODIFIERKEY, Handle);
                 WinDll.MinWorkingSet();

@@ -25,7 +25,7 @@ namespace weldaTor.Soft.SuperLaunch2
         private ButtonX btnGPVisible;
         private ButtonX btnGPRename;
         private DevComponents.DotNetBar.Controls.TextBoxX txtNewName;
-        private DropDownLabel weldaTorLabel2;
+        private DropDownLabel weldaTorLblPin;
         private DropDownLabel weldaTorLblDrop;
         private ContextMenuStrip cmsTabRigth;
         private ToolStripMenuItem TSM_TabReName;
@@ -604,7 +604,7 @@ namespace weldaTor.Soft.SuperLaunch2
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void weldaTorLabel2_Click(object sender, EventArgs e)
+        private void tsmTabDel_Click(object sender, EventArgs e)
         {
             try
             {
@@ -639,7 +639,7 @@ namespace weldaTor.Soft.SuperLaunch2
         /// <summary>
         /// 触发事件
         /// </summary>
-        private void TabsRemove(object sender, EventArgs e)
+        private void weldaTorLblPin_Click(object sender, EventArgs e)
         {
             try
             {
@@ -879,7 +879,7 @@ namespace weldaTor.Soft.SuperLaunch2
         {
             this.components = new System.ComponentModel.Container();
             this.tabControl1 = new DevComponents.DotNetBar.TabControl();
-            this.weldaTorLabel2 = new DropDownLabel();
+            this.weldaTorLblPin = new DropDownLabel();
             this.weldaTorLblDrop = new DropDownLabel();
             this.lblMove = new System.Windows.Forms.Label();
             this.groupPanel1 = new DevComponents.DotNetBar.Controls.GroupPanel();
@@ -901,7 +901,7 @@ namespace weldaTor.Soft.SuperLaunch2
             this.tabControl1.AutoHideSystemBox = false;
             this.tabControl1.BackColor = System.Drawing.SystemColors.ButtonFace;
             this.tabControl1.CanReorderTabs = true;
-            this.tabControl1.Controls.Add(this.weldaTorLabel2);
+            this.tabControl1.Controls.Add(this.weldaTorLblPin);
             this.tabControl1.Controls.Add(this.weldaTorLblDrop);
             this.tabControl1.Controls.Add(this.lblMove);
             this.tabControl1.Controls.Add(this.groupPanel1);
@@ -915,15 +915,15 @@ namespace weldaTor.Soft.SuperLaunch2
             this.tabControl1.TabIndex = 0;
             this.tabControl1.TabLayoutType = DevComponents.DotNetBar.eTabLayoutType.FixedWithNavigationBox;
             // 
-            // weldaTorLabel2
+            // weldaTorLblPin
             // 
-            this.weldaTorLabel2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.weldaTorLabel2.DropDown = false;
-            this.weldaTorLabel2.Location = new System.Drawing.Point(396, 5);
-            this.weldaTorLabel2.Name = "weldaTorLabel2";
-            this.weldaTorLabel2.Size = new System.Drawing.Size(12, 12);
-            this.weldaTorLabel2.TabIndex = 6;
-            this.weldaTorLabel2.Click += new System.EventHandler(this.TabsRemove);
+            this.weldaTorLblPin.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.weldaTorLblPin.DropDown = false;
+            this.weldaTorLblPin.Location = new System.Drawing.Point(396, 5);
+            this.weldaTorLblPin.Name = "weldaTorLblPin";
+            this.weldaTorLblPin.Size = new System.Drawing.Size(12, 12);
+            this.weldaTorLblPin.TabIndex = 6;
+            this.weldaTorLblPin.Click += new System.EventHandler(this.weldaTorLblPin_Click);
             // 
             // weldaTorLblDrop
             // 
@@ -1028,7 +1028,7 @@ namespace weldaTor.Soft.SuperLaunch2
             this.tsmTabDel.Name = "tsmTabDel";
             this.tsmTabDel.Size = new System.Drawing.Size(127, 22);
             this.tsmTabDel.Text = "删除(&D)";
-            this.tsmTabDel.Click += new System.EventHandler(this.weldaTorLabel2_Click);
+            this.tsmTabDel.Click += new System.EventHandler(this.tsmTabDel_Click);
             // 
             // weldaTorTabCMS1
             // 
