@@ -21,17 +21,6 @@ namespace DevComponents.DotNetBar
         internal TabControl Owner;
         #endregion
 
-        #region 构造
-        public TabItem()
-        {
-        }
-
-        public TabItem(IContainer container)
-        {
-            container.Add(this);
-        }
-        #endregion
-
         #region 属性
         /// <summary>
         /// 选项卡名称

@@ -129,7 +129,7 @@ namespace weldaTor.Soft.SuperLaunch2
                     // Right click copies this button's fields into TabBtnUtility before the
                     // context menu acts. The menu handlers and the delete event rely on these
                     // shared values.
-                    MouseButtonsRight(null);
+                    MouseButtonsRight();
                     WinDll.MinWorkingSet();
                 }
                 else if (e.Button == MouseButtons.Left && ModifierKeys == Keys.Control && FilePath != null)
@@ -228,7 +228,7 @@ namespace weldaTor.Soft.SuperLaunch2
         /// Called from OnMouseDown on the UI thread, so the values and menu items are set before
         /// the context menu opens.
         /// </summary>
-        private void MouseButtonsRight(object obj)
+        private void MouseButtonsRight()
         {
             //配置ButtonContextMenu
             weldaTorBtnCMS1.FilePath = FilePath;
@@ -344,9 +344,8 @@ namespace weldaTor.Soft.SuperLaunch2
         /// Runs within OnDragEnter, so the Effect set here is the one the drag gets. Only files
         /// are taken; other data leaves the drop refused.
         /// </summary>
-        private void FileDragEnter(object obj)
+        private void FileDragEnter(DragEventArgs e)
         {
-            DragEventArgs e = (DragEventArgs)obj;
             if (!e.Data.GetDataPresent(DataFormats.FileDrop))
             {
                 return;

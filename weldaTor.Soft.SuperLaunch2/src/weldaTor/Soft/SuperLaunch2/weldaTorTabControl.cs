@@ -116,8 +116,6 @@ namespace weldaTor.Soft.SuperLaunch2
                     // A missing entry registers a default group at this position.
                     if (tminfo == null)
                     {
-                        
-                        newTabItem[n] = new TabItem(this.components);
                         tabname = "群组" + Convert.ToString(n + 1);
                         //初始化人工添加按键  
                         newTabItem[n] = tabControl1.CreateTab(tabname);
@@ -136,7 +134,6 @@ namespace weldaTor.Soft.SuperLaunch2
                     }
                     else
                     { 
-                        newTabItem[n] = new TabItem();
                         newTabItem[n] = tabControl1.CreateTab(tminfo.TabName);
                         newTabItem[n].Name = n.ToString();
                         newTabItem[n].Tag = tminfo.TabGuid;
