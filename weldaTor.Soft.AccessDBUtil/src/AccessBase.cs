@@ -177,7 +177,6 @@ namespace weldaTor.Soft.AccessDBUtil
         {
             string strUpdate = string.Empty;
             string fieldAndParm = string.Empty;
-            string tmpStr = string.Empty;
             int flag = 0;
             for (int i = 0; i < oleDbParameter.Count; i++)
             {
@@ -246,7 +245,6 @@ namespace weldaTor.Soft.AccessDBUtil
         {
             string strDelete = string.Empty;
             string fieldAndParm = string.Empty;
-            string tmpStr = string.Empty;
             int flag = 0;
             for (int i = 0; i < oleDbParameter.Count; i++)
             {

@@ -161,7 +161,6 @@ namespace weldaTor.Soft.AccessDBUtil
         {
             int ret = 0;
             OleDbCommand cmd = null;
-            OleDbParameter outPara = null;
 
             try
             {
@@ -233,8 +232,6 @@ namespace weldaTor.Soft.AccessDBUtil
                         cmd= null;
                     }
                 }
-
-                outPara = null;
             }
 
             return ret;
@@ -332,7 +329,6 @@ namespace weldaTor.Soft.AccessDBUtil
         {
             object ret = null;
             OleDbCommand cmd = null;
-            OleDbParameter outPara = null;
 
             try
             {
@@ -389,8 +385,6 @@ namespace weldaTor.Soft.AccessDBUtil
                         cmd = null;
                     }
                 }
-
-                outPara = null;
             }
 
             return ret;
@@ -420,7 +414,6 @@ namespace weldaTor.Soft.AccessDBUtil
         {
             object ret = null;
             OleDbCommand cmd = null;
-            OleDbParameter outPara = null;
 
             try
             {
@@ -482,8 +475,6 @@ namespace weldaTor.Soft.AccessDBUtil
                         cmd = null;
                     }
                 }
-
-                outPara = null;
             }
 
             return ret;
@@ -595,7 +586,6 @@ namespace weldaTor.Soft.AccessDBUtil
             DataTable dt = new DataTable();
             OleDbDataAdapter sda = null;
             OleDbCommand cmd = null;
-            OleDbParameter outPara = null;
 
             try
             {

@@ -223,7 +223,7 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
         //保存列表项
         private void EventCollection_OnSaveListViewItem(object sender, EventArgs e)
         {
-            ListViewItem item = new ListViewItem();
+            ListViewItem item;
             TabMsg bllTm = new TabMsg();
             // Saving rewrites every tab row for the user. All rows are deleted, then the current
             // list is added back.
@@ -421,12 +421,10 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
                 }
             subItemText = li.SubItems[subItemSelected].Text;
             string colText = Columns[subItemSelected].Text;
-            Rectangle rect;
             // Columns are picked by header text, so only the visibility and name columns can be
             // edited. The editor is placed over the cell at iw with width iwTg - iw.
             if (colText == "是否显示")
             {
-                rect = new Rectangle(iw, li.Bounds.Y, iwTg, li.Bounds.Bottom);
                 ckBox.Size = new Size(iwTg - iw, li.Bounds.Bottom -
                       li.Bounds.Top);
                 ckBox.Location = new Point(iw, li.Bounds.Y);
@@ -444,7 +442,6 @@ namespace Launcher.Soft.SuperLaunch2.WinUC
             }
             if (colText == "名称")
             {
-                rect = new Rectangle(iw, li.Bounds.Y, iwTg, li.Bounds.Bottom);
                 editBox.Size = new Size(iwTg - iw, li.Bounds.Bottom - li.Bounds.Top);
                 editBox.Location = new Point(iw, li.Bounds.Y);
                 editBox.Show();
