@@ -12,7 +12,7 @@ using Xunit;
 namespace weldaTor.Tests
 {
     /// <summary>
-    /// Job 4: the button's right-click menu on the shown panel.
+    /// The button's right-click menu on the shown panel.
     /// </summary>
     public class ButtonMenuTests : IDisposable
     {

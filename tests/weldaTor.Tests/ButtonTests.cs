@@ -10,7 +10,7 @@ using Xunit;
 namespace weldaTor.Tests
 {
     /// <summary>
-    /// Jobs 2 and 3: clicking stored buttons, and dropping files on buttons.
+    /// Clicking stored buttons, and dropping files on buttons.
     /// </summary>
     public class ButtonTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace weldaTor.Tests
 {
     /// <summary>
-    /// The settings dialog (job 8).
+    /// The settings dialog.
     /// </summary>
     public class CfgFormTests
     {

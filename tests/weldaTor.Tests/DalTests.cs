@@ -12,7 +12,7 @@ using Xunit;
 namespace weldaTor.Tests
 {
     /// <summary>
-    /// The data jobs, through the DAL classes as the program calls them, on a fresh database.
+    /// The data layer, through the DAL classes as the program calls them, on a fresh database.
     /// </summary>
     public class DalTests
     {

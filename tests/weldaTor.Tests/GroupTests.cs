@@ -10,7 +10,7 @@ using Xunit;
 namespace weldaTor.Tests
 {
     /// <summary>
-    /// Job 5: the groups (tabs) of the panel: rename and delete from the tab's right-click menu,
+    /// The groups (tabs) of the panel: rename and delete from the tab's right-click menu,
     /// the group list of the drop-down label, the pin label.
     /// </summary>
     public class GroupTests

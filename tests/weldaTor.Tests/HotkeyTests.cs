@@ -11,8 +11,8 @@ using Xunit;
 namespace weldaTor.Tests
 {
     /// <summary>
-    /// Job 6: the global hotkey from UserCfg, grabbed on the test's display by libuser32.so and
-    /// pressed with xdotool. Job 7: the tray icon and its menu.
+    /// The global hotkey from UserCfg, grabbed on the test's display by libuser32.so and
+    /// pressed with xdotool; the tray icon and its menu.
     /// </summary>
     public class HotkeyTests
     {

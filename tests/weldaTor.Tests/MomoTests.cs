@@ -6,7 +6,7 @@ using Xunit;
 namespace weldaTor.Tests
 {
     /// <summary>
-    /// The memo board (job 9).
+    /// The memo board.
     /// </summary>
     public class MomoTests
     {

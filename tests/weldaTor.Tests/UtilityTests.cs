@@ -11,7 +11,7 @@ using Xunit;
 namespace weldaTor.Tests
 {
     /// <summary>
-    /// The utility part's rules.
+    /// The utility classes' rules.
     /// </summary>
     public class UtilityTests
     {
